@@ -73,6 +73,10 @@ public class Enemy2 : MonoBehaviour
             life = 0;
             minusLife();
         }
+        else if (collision.CompareTag("DeadLine"))
+        {
+            GamePlayController2.instance.Lose();
+        }
         
     }
     private void minusLife()

@@ -214,6 +214,11 @@ public class GamePlayController : MonoBehaviour
                 hstextpanel.text = HighScoreController.instance.GetHSFromDevice().ToString();
             }
 
+            if (LeaderBoardController.instance != null)
+            {
+                LeaderBoardController.instance.ReportScore(HighScoreController.instance.GetHSFromDevice());
+            }
+
             losePanel.SetActive(true);
 
         }

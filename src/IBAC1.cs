@@ -97,8 +97,8 @@ public class IBAC1 : MonoBehaviour
         //Spawn item skill
         if (count == 3)
         {
-            //3 - 6
-            int ranItem = UnityEngine.Random.Range(3, 7);
+            //3 - 7
+            int ranItem = UnityEngine.Random.Range(3, 8);
             x = pos[2];
             switch (ranItem)
             {
@@ -113,6 +113,9 @@ public class IBAC1 : MonoBehaviour
                     break;
                 case 6:
                     item = Instantiate(laserItem_Vertical);
+                    break;
+                case 7:
+                    item = Instantiate(freezeTimeItem);
                     break;
                 default:
                     item = Instantiate(boomItem);
