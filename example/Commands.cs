@@ -16,14 +16,15 @@ public static class Commands
 {
     public static void Run(string line)
     {
-        string[] words = line.Split('#')[0].Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        if (words.Length == 0) return;
-        try { Do(words); }
+        try { Execute(line); }
         catch (Exception e) { Console.WriteLine("error: " + (e is TargetInvocationException t ? t.InnerException : e).Message); }
     }
 
-    static void Do(string[] words)
+    /// <summary>Runs one command line; a fault is thrown.</summary>
+    public static void Execute(string line)
     {
+        string[] words = line.Split('#')[0].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return;
         switch (words[0])
         {
             case "frames":

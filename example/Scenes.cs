@@ -280,6 +280,8 @@ public static class Scenes
     {
         GameObject canvas = Make("Canvas");
         canvas.tag = "Canvas";
+        // The canvas plane lies 100 in front of the camera, at z 90, where Dot and Player1 put their objects.
+        canvas.transform.localPosition = new Vector3(0, 0, 90);
         canvas.transform.localScale = new Vector3(scale, scale, scale);
         return canvas.transform;
     }

@@ -200,10 +200,10 @@ namespace UnityEngine
         // A circle is a point grown by its radius, a box a rectangle with none; scale applies, rotation not.
         internal virtual Vector2 HalfSize => Vector2.zero;
         internal virtual float Radius => 0;
-        internal bool Overlaps(Collider2D other)
+        internal bool Overlaps(Vector3 at, Vector3 scale, Collider2D other)
         {
-            Vector3 scale = transform.lossyScale, otherScale = other.transform.lossyScale;
-            Vector2 d = transform.position - other.transform.position;
+            Vector3 otherScale = other.transform.lossyScale;
+            Vector2 d = at - other.transform.position;
             float dx = Math.Max(0, Math.Abs(d.x) - Math.Abs(HalfSize.x * scale.x) - Math.Abs(other.HalfSize.x * otherScale.x));
             float dy = Math.Max(0, Math.Abs(d.y) - Math.Abs(HalfSize.y * scale.y) - Math.Abs(other.HalfSize.y * otherScale.y));
             float reach = Radius * Math.Max(Math.Abs(scale.x), Math.Abs(scale.y)) + other.Radius * Math.Max(Math.Abs(otherScale.x), Math.Abs(otherScale.y));

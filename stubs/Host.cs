@@ -318,8 +318,11 @@ namespace Stubs
         {
             Type type = b.GetType();
             if (!methods.TryGetValue((type, name), out MethodInfo method))
-                methods[(type, name)] = method = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (method == null || method.GetParameters().Length != args.Length) return;
+            {
+                method = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                methods[(type, name)] = method = method?.GetParameters().Length == args.Length ? method : null;
+            }
+            if (method == null) return;
             try { method.Invoke(b, args); }
             catch (TargetInvocationException e) { Report(b, name, e.InnerException); }
         }
@@ -328,9 +331,14 @@ namespace Stubs
             Console.WriteLine(e.GetType().Name + " in " + b.GetType().Name + "." + where + ": " + e.Message);
 
         /// <summary>Whether the collider overlaps an active collider on a layer in the mask, in world space.</summary>
-        internal static bool Touching(Collider2D self, int layerMask) =>
-            Live().Where(go => go != self.gameObject && (layerMask & (1 << go.layer)) != 0)
-                .SelectMany(go => go.components.OfType<Collider2D>())
-                .Any(other => other.enabled && self.Overlaps(other));
+        internal static bool Touching(Collider2D self, int layerMask)
+        {
+            Vector3 at = self.transform.position, scale = self.transform.lossyScale;
+            foreach (GameObject go in objects)
+                if ((layerMask & (1 << go.layer)) != 0 && !ReferenceEquals(go, self.gameObject) && go.activeInHierarchy)
+                    foreach (Component c in go.components)
+                        if (c is Collider2D other && other.enabled && self.Overlaps(at, scale, other)) return true;
+            return false;
+        }
     }
 }
