@@ -226,11 +226,9 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject { get; }
-        public Collider2D collider { get; }
-        public Collision2D(GameObject gameObject, Collider2D collider)
+        public Collision2D(GameObject gameObject)
         {
             this.gameObject = gameObject;
-            this.collider = collider;
         }
     }
 }

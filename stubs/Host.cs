@@ -85,6 +85,7 @@ namespace Stubs
             try { build(); }
             finally { building = false; }
             foreach (GameObject go in objects.Skip(first).ToArray()) Awaken(go);
+            // What the scene's Awake destroyed (a duplicate singleton) is gone before its first frame.
             EndFrame(0, true);
         }
 
@@ -155,8 +156,8 @@ namespace Stubs
             }
             else
             {
-                a.SendMessage("OnCollisionEnter2D", new Collision2D(b, cb));
-                b.SendMessage("OnCollisionEnter2D", new Collision2D(a, ca));
+                a.SendMessage("OnCollisionEnter2D", new Collision2D(b));
+                b.SendMessage("OnCollisionEnter2D", new Collision2D(a));
             }
         }
 

@@ -47,7 +47,6 @@ namespace UnityEngine
         public int layer;
         public bool activeSelf { get; internal set; } = true;
         public Transform transform { get; private set; }
-        public GameObject gameObject => this;
 
         /// <summary>A scene object; pass typeof(RectTransform) to give it a RectTransform as its transform.</summary>
         public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)))
