@@ -4,6 +4,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Stubs;
 using TMPro;
 using UnityEngine;
@@ -23,7 +24,7 @@ public static class Commands
     /// <summary>Runs one command line; a fault is thrown.</summary>
     public static void Execute(string line)
     {
-        string[] words = line.Split('#')[0].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string[] words = Uncomment(line).Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
         switch (words[0])
         {
@@ -44,6 +45,9 @@ public static class Commands
             default: throw new ArgumentException("unknown command " + words[0]);
         }
     }
+
+    /// <summary>The line without its comment, which starts at a # that begins a word.</summary>
+    public static string Uncomment(string line) => Regex.Replace(line, @"(^|\s)#.*", "");
 
     /// <summary>Calls Type.Method on the first active component of that type, as a button does.</summary>
     static void Click(string target, object[] args)

@@ -12,7 +12,7 @@ public static class Program
         string line;
         while (!Host.quit && (line = Console.ReadLine()) != null)
         {
-            if (line.Split('#')[0].Trim().Length > 0) Console.WriteLine("> " + line);
+            if (Commands.Uncomment(line).Trim().Length > 0) Console.WriteLine("> " + line);
             Commands.Run(line);
         }
         // The end of the input closes the game as quitting does, so the prefs are kept.
