@@ -33,6 +33,8 @@ public class Skill : MonoBehaviour
         {
             // Enemy makes the button usable again when the blocks finish their next step.
             btn_Skill01.GetComponent<Button>().interactable = false;
+            // No shot while the lasers fly; startTurn clears Run again.
+            GamePlayController.instance.Run = true;
             CoinController.instance.MinusCoinToDevice(40);
             GamePlayController.instance.ReloadCoinText();
             count = 0;

@@ -104,6 +104,7 @@ public class GamePlayTests : Play
 
         Do("click Skill.func_Skill01");
         Assert.Equal((7, 0, "0", false), (All<LaserBeam_Skill>().Length, Pref("COIN"), Game.cointext.text, button.GetComponent<Button>().interactable));
+        Assert.Equal(Vector2.zero, Shoot().GetComponent<Rigidbody2D>().velocity);
         Do("frames 90");
         Assert.Empty(All<LaserBeam_Skill>());
         Assert.Equal("3", Game.score.text);
