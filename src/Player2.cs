@@ -53,8 +53,7 @@ public class Player2 : MonoBehaviour
     }
     public void TouchUp()
     {
-        // With ||, this is blocked only when the game is both lost and paused.
-        if (!gamePlayController.isLose || !gamePlayController.isPause)
+        if (!gamePlayController.isLose && !gamePlayController.isPause)
         {
             if (!isShot)
             {
@@ -71,7 +70,7 @@ public class Player2 : MonoBehaviour
     {
         if (isTouch)
         {
-            if (!gamePlayController.isLose || !gamePlayController.isPause)
+            if (!gamePlayController.isLose && !gamePlayController.isPause)
             {
                 if (!isShot)
                 {

@@ -63,6 +63,8 @@ public class GamePlay2Tests : Play
         Assert.Equal((true, "1", "1", 1, 1), (Game.panelLose.activeSelf, Game.textScoreInLosePanel.text, Game.textHighScoreInLosePanel.text, Pref("HS2"), Social.Scores.Count));
         Assert.True(high == null);
         Assert.All(low, e => Assert.True(e != null));
+        Do("click Player2.TouchDown", "down", "frames 1", "up", "click Player2.TouchUp");
+        Assert.False(ball.mrigid.simulated);
 
         Do("click GamePlayController2.f_ContinueGameButton");
         Assert.Equal((false, false, false), (Game.panelLose.activeSelf, Game.buttonContinueAds.activeSelf, Game.isLose));
