@@ -179,7 +179,9 @@ public static class Scenes
         Set(controller, "panel_Pausebtn", Panel("Panel_Pausebtn", canvas, true));
         Set(controller, "panel_Loadgame", Panel("Panel_LoadGame", canvas, false));
         Set(controller, "score", Label("Score", canvas, 0, 900));
-        Set(controller, "cointext", Label("CoinText", canvas, 400, 900));
+        Text coin = Label("CoinText", canvas, 400, 900);
+        coin.gameObject.AddComponent<CointText>();
+        Set(controller, "cointext", coin);
     }
 
     // The item prefabs that IBAC and IBAC1 both use, with their effects; laser speeds are 2000 and

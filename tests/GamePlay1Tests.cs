@@ -90,7 +90,9 @@ public class GamePlay1Tests : Play
         Do("ad Failed", "click Skill1.WatchVideo");
         Assert.Equal((false, 0), (skill.SkillPanel.activeSelf, Pref("COIN")));
 
-        Do("click Skill1.WatchVideo", "click Skill1.ShowPopUpSkill", "click Skill1.func_Skill01");
+        Do("click Skill1.WatchVideo", "frames 1");
+        Assert.Equal("40", Label("CoinText"));
+        Do("click Skill1.ShowPopUpSkill", "click Skill1.func_Skill01");
         Button button = skill.btn_Skill01.GetComponent<Button>();
         Assert.Equal((7, 0, false, false), (All<LaserBeam_Skill1>().Length, Pref("COIN"), skill.SkillPanel.activeSelf, button.interactable));
         Do("frames 90");
