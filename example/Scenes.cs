@@ -179,9 +179,7 @@ public static class Scenes
         Set(controller, "panel_Pausebtn", Panel("Panel_Pausebtn", canvas, true));
         Set(controller, "panel_Loadgame", Panel("Panel_LoadGame", canvas, false));
         Set(controller, "score", Label("Score", canvas, 0, 900));
-        Text coin = Label("CoinText", canvas, 400, 900);
-        coin.gameObject.AddComponent<CointText>();
-        Set(controller, "cointext", coin);
+        Set(controller, "cointext", CoinLabel(canvas, 400, 900));
     }
 
     // The item prefabs that IBAC and IBAC1 both use, with their effects; laser speeds are 2000 and
@@ -288,7 +286,13 @@ public static class Scenes
         return canvas.transform;
     }
 
-    static void CoinLabel(Transform canvas) => Label("CoinText", canvas, 0, 850).gameObject.AddComponent<CointText>();
+    // A coin label that follows the balance through CointText.
+    static Text CoinLabel(Transform canvas, float x = 0, float y = 850)
+    {
+        Text label = Label("CoinText", canvas, x, y);
+        label.gameObject.AddComponent<CointText>();
+        return label;
+    }
 
     static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0)
     {
