@@ -113,10 +113,10 @@ public class Enemy2 : MonoBehaviour
             if (maxLife > sprites.Length)
             {
                 // The division is done in ints and then stored as a float. For example, 4 sprites,
-                // life 3 and maxLife 5 gives 12/5 = 2. Life equal to maxLife would give index 4,
-                // one past the end of the array.
+                // life 3 and maxLife 5 gives 12/5 = 2. Life equal to maxLife gives 4, which is held
+                // at the last sprite.
                 float lifeIndex = (sprites.Length * life) / maxLife;
-                idSprite = (int)(lifeIndex);
+                idSprite = Mathf.Min((int)(lifeIndex), sprites.Length - 1);
                 spriteRenderer.sprite = sprites[idSprite];
             }
             else

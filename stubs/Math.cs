@@ -118,6 +118,7 @@ namespace UnityEngine
         public const float Rad2Deg = 180 / PI;
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static float Cos(float f) => (float)Math.Cos(f);
+        public static int Min(int a, int b) => Math.Min(a, b);
         public static float Sin(float f) => (float)Math.Sin(f);
     }
 

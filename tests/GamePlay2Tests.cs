@@ -40,6 +40,12 @@ public class GamePlay2Tests : Play
         Do("frames 1");
         Assert.Equal((1, "1"), (Pref("COIN"), Game.textCoin.text));
         Assert.Empty(All<Item2>());
+
+        Enemy2 strong = Game.enemies[0];
+        strong.maxLife = 5;
+        strong.SetLife(6);
+        Touch(player.ball, strong);
+        Assert.Same(strong.sprites[3], strong.spriteRenderer.sprite);
     }
 
     [Fact]
