@@ -437,6 +437,9 @@ public class GamePlayController : MonoBehaviour
 
     void SaveGame()
     {
+        // While the continue-or-new-game prompt is open the board is not loaded yet, so the saved
+        // game is kept as it is.
+        if (panel_Loadgame.activeInHierarchy) return;
         // After a loss the save is wiped so the next launch starts a new game rather than resuming
         // a finished one.
         if (IsLose == false)

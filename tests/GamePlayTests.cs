@@ -153,7 +153,7 @@ public class GamePlayTests : Play
         Assert.True(Game.panel_Loadgame.activeSelf);
         Assert.Empty(All<Enemy>());
 
-        Do("click GamePlayController.f_LoadGame_Continue", "frames 40");
+        Do("pause", "click GamePlayController.f_LoadGame_Continue", "frames 40");
         Assert.Equal(board, Board());
         Assert.Equal("2", Game.score.text);
         PlayerPrefs.DeleteKey("SCORE");
