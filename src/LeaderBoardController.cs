@@ -93,7 +93,7 @@ public class LeaderBoardController : MonoBehaviour
     {
         if (Social.localUser.authenticated)
         {
-            Social.ReportScore(_score, string.Empty, (bool success) =>
+            Social.ReportScore(_score, _leaderboard_IOS, (bool success) =>
             {
                 if (success)
                 {
@@ -104,14 +104,13 @@ public class LeaderBoardController : MonoBehaviour
     }
 
     /// <summary>
-    /// Passes the same arguments to Social.ReportScore as ReportScore and ReportScore2, so all
-    /// three submit the same way.
+    /// Reports to the GamePlay1 board, as ReportScore and ReportScore2 report to theirs.
     /// </summary>
     public void ReportScore1(int _score)
     {
         if (Social.localUser.authenticated)
         {
-            Social.ReportScore(_score, string.Empty, (bool success) =>
+            Social.ReportScore(_score, _leaderboard_IOS1, (bool success) =>
             {
                 if (success)
                 {
@@ -125,7 +124,7 @@ public class LeaderBoardController : MonoBehaviour
     {
         if (Social.localUser.authenticated)
         {
-            Social.ReportScore(_score, string.Empty, (bool success) =>
+            Social.ReportScore(_score, _leaderboard_IOS2, (bool success) =>
             {
                 if (success)
                 {

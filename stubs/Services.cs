@@ -71,14 +71,16 @@ namespace UnityEngine
         }
 
         static LocalUser user = new LocalUser();
-        static readonly List<long> scores = new List<long>();
+        static readonly List<(string board, long score)> scores = new List<(string board, long score)>();
         public static ILocalUser localUser => user;
-        public static IReadOnlyList<long> Scores => scores;
+        public static IReadOnlyList<(string board, long score)> Scores => scores;
+        /// <summary>Keeps the score on the named board; a report that names no board is refused.</summary>
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
-            scores.Add(score);
-            Console.WriteLine("Social: score " + score + " reported");
-            callback(true);
+            bool named = !string.IsNullOrEmpty(board);
+            if (named) scores.Add((board, score));
+            Console.WriteLine("Social: score " + score + (named ? " reported to " + board : " refused, no board"));
+            callback(named);
         }
         public static void ShowLeaderboardUI() => Console.WriteLine("Social: leaderboard [" + string.Join(", ", scores) + "]");
         public static void ShowAchievementsUI() => Console.WriteLine("Social: achievements opened");

@@ -110,7 +110,7 @@ public class GamePlay1Tests : Play
         Do("frames 1");
 
         Assert.Contains("Ads: showing interstitial", Output(() => Touch(The<Enemy1>(), "DeadLine")));
-        Assert.Equal((true, 0f, 1, "1", 1L), (Game.losePanel.activeSelf, Time.timeScale, Pref("HS1"), Game.hstextpanel.text, Social.Scores.Last()));
+        Assert.Equal((true, 0f, 1, "1", ("HighScore1", 1L)), (Game.losePanel.activeSelf, Time.timeScale, Pref("HS1"), Game.hstextpanel.text, Social.Scores.Last()));
         Do("click GamePlayController1.oneMoreLifeToAds");
         Assert.Equal((false, 1f), (Game.losePanel.activeSelf, Time.timeScale));
 

@@ -66,7 +66,7 @@ public class GamePlay2Tests : Play
         Assert.Contains("Ads: showing interstitial", Output(() => Touch(high, "DeadLine")));
         Touch(low[0], "DeadLine");
         Do("frames 1");
-        Assert.Equal((true, "1", "1", 1, 1), (Game.panelLose.activeSelf, Game.textScoreInLosePanel.text, Game.textHighScoreInLosePanel.text, Pref("HS2"), Social.Scores.Count));
+        Assert.Equal((true, "1", "1", 1, ("HighScore2", 1L)), (Game.panelLose.activeSelf, Game.textScoreInLosePanel.text, Game.textHighScoreInLosePanel.text, Pref("HS2"), Social.Scores.Single()));
         Assert.True(high == null);
         Assert.All(low, e => Assert.True(e != null));
         Do("click Player2.TouchDown", "down", "frames 1", "up", "click Player2.TouchUp");

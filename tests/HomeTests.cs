@@ -103,8 +103,8 @@ public class HomeTests : Play
         Assert.True(Social.localUser.authenticated);
         Open("playButton");
         Touch(The<Enemy>(), "DeadLine");
-        Assert.Equal(new long[] { 1 }, Social.Scores);
+        Assert.Equal(new[] { ("HighScore", 1L) }, Social.Scores);
         Do("click GamePlayController.homeButton", "frames 1");
-        Assert.Contains("Social: leaderboard [1]", Output(() => Do("click HomeScreenController.leaderBoardButton")));
+        Assert.Contains("Social: leaderboard [(HighScore, 1)]", Output(() => Do("click HomeScreenController.leaderBoardButton")));
     }
 }
