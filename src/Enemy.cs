@@ -47,7 +47,7 @@ public class Enemy : MonoBehaviour
 
             // The life range is taken from GamePlayController at spawn, so later changes there do
             // not affect blocks already on the field.
-            life = Random.Range(rangeRandomMax, rangeRandomMin);
+            life = Random.Range(rangeRandomMin, rangeRandomMax);
             ChangeSprite();
         }
         else
