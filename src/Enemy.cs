@@ -79,9 +79,9 @@ public class Enemy : MonoBehaviour
         // several points within a single frame, the block still moves only 150 units once.
         if (temp < GamePlayController.instance.score_int)
         {
-            // The target is fixed when the step starts, so the block always lands exactly 150
-            // units below where it stood.
-            vec_temp = new Vector3(rectTransform.localPosition.x, rectTransform.localPosition.y - 150f, rectTransform.localPosition.z);
+            // A step that starts while the last one is under way goes on from that one's target,
+            // so the block always lands on the 150-unit grid.
+            vec_temp = new Vector3(rectTransform.localPosition.x, (isDownY ? vec_temp.y : rectTransform.localPosition.y) - 150f, rectTransform.localPosition.z);
             isDownY = true;
             temp = GamePlayController.instance.score_int;
         }

@@ -158,7 +158,7 @@ public class Item : MonoBehaviour
             }
 
             // vec_temp is the destination, and SaveGame reads it to place the item on the grid.
-            vec_temp = new Vector3(rectTransform.localPosition.x, rectTransform.localPosition.y - 150, rectTransform.localPosition.z);
+            vec_temp = new Vector3(rectTransform.localPosition.x, (isDownY ? vec_temp.y : rectTransform.localPosition.y) - 150, rectTransform.localPosition.z);
             isDownY = true;
             temp = GamePlayController.instance.score_int;
 
