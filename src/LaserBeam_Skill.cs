@@ -4,6 +4,7 @@ public class LaserBeam_Skill : MonoBehaviour
 {
     public int direction;
     public float speed;
+    bool counted;
     // Update is called once per frame
     void Update()
     {
@@ -27,7 +28,10 @@ public class LaserBeam_Skill : MonoBehaviour
 
     void CheckSkillCount()
     {
-        // Each laser counts once; when seven are counted the next turn is triggered.
+        // Each laser counts once, even when it meets two blocks before its destroy takes effect;
+        // when seven are counted the next turn is triggered.
+        if (counted) return;
+        counted = true;
         Skill.instance.count++;
         if (Skill.instance.count >= 7)
         {
